@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shrinks the listed rects to zero scale when Use is called, and can set the terminal animator.
+/// </summary>
+public class HideObject : MonoBehaviour
+{
+    public RectTransform[] obj;
+    public bool transition;
+
+    public float transitionSpeed = 0.1f;
+
+    [Header("Optional Terminal")]
+    public Animator Terminal;
+
+    public int TerminalInt;
+
+    public void Use()
+    {
+        if(obj.Length != 0)
+        {
+            transition = true;
+        }
+        if(Terminal != null)
+        {
+            Terminal.SetInteger("Terminal", TerminalInt);
+        }
+        
+    }
+
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (transition == true)
+        {
+            for(int i = 0;i < obj.Length; i++)
+            {
+                // This runs for a single frame only: an object below scale 1 shrinks by one step,
+                // and one at scale 1 or more collapses to zero.
+                if(obj[i].localScale.x < 1)
+                {
+                    obj[i].localScale = new Vector2(obj[i].localScale.x - transitionSpeed, obj[i].localScale.y - transitionSpeed);
+                }
+                else
+                {
+                    obj[i].localScale = new Vector2(0, 0);
+                }
+            }
+            
+            transition = false;
+        }
+    }
+}
