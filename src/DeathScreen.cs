@@ -138,7 +138,7 @@ public class DeathScreen : MonoBehaviour
             if (player.eventPointThisDive > 0 && spawnEventCurrencyIcon == false)
             {
                 CrashScreenEventPoints.transform.parent.GetComponent<ShowObject>().Show();
-                Instantiate(EventPointsIcon, CrashScreenEventPoints.transform.parent);
+                Instantiate(player.EventPointsIcon, CrashScreenEventPoints.transform.parent);
                 CrashScreenEventPoints.text = "+ " + player.eventPointThisDive.ToString();
                 spawnEventCurrencyIcon = true;
             }

@@ -154,9 +154,7 @@ public class Lootbox : MonoBehaviour
 
         if(possibleCards.Count > 1)
         {
-            // The range starts at 1, so when there are two or more candidates index 0 is never
-            // dropped.
-            cardId = Random.Range(1, possibleCards.Count);
+            cardId = Random.Range(0, possibleCards.Count);
             Debug.Log(cardId + " Is drop ID");
             // For a float range the upper value can be returned, so the amount can equal y.
             amount = (int)Random.Range(possibleAmount[cardId].x, possibleAmount[cardId].y);

@@ -62,6 +62,14 @@ public class Spawn : MonoBehaviour
         if (go.GetComponent<DestroyWithOtherObject>() != null) {
             go.GetComponent<DestroyWithOtherObject>().obj = thisCunk;
         }
+
+        foreach (SpawnDependingOnOtherSpawn dependant in FindObjectsOfType<SpawnDependingOnOtherSpawn>())
+        {
+            if (dependant.dependsOnThisSpawn == this)
+            {
+                dependant.SpawnHere(el, forceOverride);
+            }
+        }
     }
 
     // Update is called once per frame
