@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -53,5 +54,15 @@ public static class Play
         go.layer = Scenes.HitLayer;
         go.AddComponent<Collider>().size = new Vector3(1, 1, 0.2f);
         return go;
+    }
+
+    public static List<Transform> Children(Transform parent)
+    {
+        List<Transform> children = new List<Transform>();
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            children.Add(parent.GetChild(i));
+        }
+        return children;
     }
 }
