@@ -395,6 +395,11 @@ public static class Scenes
         card.ps.conditionPreffName = new string[1];
         card.ps.conditionValue = new int[1];
         card.ps.anim = card.ps.gameObject.AddComponent<Animator>();
+        PreffToActive selected = go.AddComponent<PreffToActive>();
+        selected.preffName = "Pick";
+        selected.conditionValue = pickId;
+        selected.equals = true;
+        selected.toToggle = new[] { UI("Selected", go.transform) };
         card.ShowWhenObtained = UI("Obtained", go.transform);
         card.HideWhenObtained = UI("NotObtained", go.transform);
         card._name = name;
@@ -453,6 +458,8 @@ public static class Scenes
         item.payButton = UI("Pay", go.transform);
         item.soldOutPanel = UI("SoldOut", go.transform);
         item.NoInternetSign = UI("NoInternet", go.transform);
+        item.soldOutPanel.SetActive(false);
+        item.NoInternetSign.SetActive(false);
         item.buy = Child("BuyParticles", go.transform).AddComponent<ParticleSystem>();
         item.thisAnim = go.AddComponent<Animator>();
         item._price = price;
