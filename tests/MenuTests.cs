@@ -46,6 +46,58 @@ public class MenuTests
     }
 
     [Fact]
+    public void TrackersCountTheirEventsAndConditionsGateThem()
+    {
+        PlayerLook player = Play.Sample();
+        QuestGenerator generator = Play.Find<QuestGenerator>();
+        Dictionary<string, Quest> quests = generator.QuestObject.ToDictionary(prefab => prefab.name, prefab =>
+        {
+            Quest quest = Object.Instantiate(prefab, generator.QuestOrigin).GetComponent<Quest>();
+            quest.prefName = prefab.name;
+            quest.player = player;
+            return quest;
+        });
+        Host.Frame();
+        GameObject stalactite = new GameObject("Stalactite");
+        GameObject rock = new GameObject("Rock");
+        GameObject crystal = new GameObject("Crystal");
+        for (int i = 0; i < 3; i++)
+        {
+            player.closeCallObject.Invoke(stalactite);
+        }
+        player.closeCallObject.Invoke(rock);
+        player.touchedObject.Invoke(rock);
+        player.touchedObject.Invoke(rock);
+        player.touchedObject.Invoke(crystal);
+        player.touchedObject.Invoke(crystal);
+        player.depthWhenCrashed.Invoke(60.7f);
+        player.depthAfterCrystal = 31;
+        player.generalGenerator.zoneNow = 3;
+        Host.Frame();
+        Assert.Equal(1, quests["QuestCloseCall"].currentProgress);
+        Assert.Equal(3, quests["QuestCloseCallDeposit"].currentProgress);
+        Assert.Equal(1, quests["QuestCrash"].currentProgress);
+        Assert.Equal(2, quests["QuestCrashDeposit"].currentProgress);
+        Assert.Equal(60, quests["QuestDepthDeposit"].currentProgress);
+        Assert.Equal(1, quests["QuestDepthInOneDive"].currentProgress);
+        Assert.Equal(1, quests["QuestNoCrystals"].currentProgress);
+        Assert.Equal(0, player.depthAfterCrystal);
+        Assert.Equal(1, quests["QuestVisitZone"].currentProgress);
+        Assert.Equal(0, quests["QuestMinecart"].currentProgress);
+        Assert.Equal(0, quests["QuestConditionPickaxe"].currentProgress);
+        Assert.Equal(0, quests["QuestConditionZone"].currentProgress);
+
+        PlayerPrefs.SetInt("Pick", 1);
+        player.generalGenerator.zoneNow = 2;
+        Host.Frame();
+        player.touchedObject.Invoke(crystal);
+        player.depthWhenCrashed.Invoke(10);
+        Assert.Equal(1, quests["QuestConditionPickaxe"].currentProgress);
+        Assert.Equal(10, quests["QuestConditionZone"].currentProgress);
+        Assert.Equal(1, PlayerPrefs.GetInt("QuestConditionPickaxe"));
+    }
+
+    [Fact]
     public void TwoDistinctShopOffersADaySameAllDay()
     {
         Play.Sample(day: 9);
