@@ -23,7 +23,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0;
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
     }
 
@@ -89,7 +88,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     /// <summary>
@@ -150,7 +148,7 @@ namespace UnityEngine
                     if (c.Overlaps(origin + dir * d, radius))
                     {
                         best = d;
-                        hitInfo = new RaycastHit { collider = c, distance = d };
+                        hitInfo = new RaycastHit { collider = c };
                         break;
                     }
                 }

@@ -84,7 +84,7 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static string version { get; set; } = "1.0";
+        public static string version { get; } = "1.0";
     }
 
     public static class Debug
