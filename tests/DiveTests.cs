@@ -80,6 +80,7 @@ public class DiveTests
     [Fact]
     public void ChunksBuildAtTheEndWithTheirDependantsAndLeftOnesGo()
     {
+        Random.InitState(0);
         PlayerLook player = Play.Sample(day: 7);
         General general = player.generalGenerator;
         Host.Frames(20);
@@ -93,6 +94,10 @@ public class DiveTests
             string side = next.name.StartsWith("RockChunk") ? "Boards(Clone)" : "Support(Clone)";
             Assert.Contains(Play.Children(player.map), t => t.name == side && t.GetComponent<DestroyWithOtherObject>().obj == chunk.gameObject);
         }
+
+        int[] small = Object.FindObjectsOfType<SpawnSmall>().Select(spot => spot.transform.childCount).ToArray();
+        Assert.Equal(new[] { 0, 1 }, small.Distinct().OrderBy(n => n));
+        Assert.All(Object.FindObjectsOfType<SpawnSmall>().Where(spot => spot.transform.childCount == 1), spot => Assert.Equal("CrystalHolder(Clone)", spot.transform.GetChild(0).name));
 
         GameObject first = GameObject.Find("FirstChunk");
         DestroyWithOtherObject attachment = Object.FindObjectsOfType<DestroyWithOtherObject>().First(d => d.obj == first);
