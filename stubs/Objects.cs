@@ -297,13 +297,9 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value, true);
-        }
+        public Transform parent => parentTransform;
 
-        public Transform root => parentTransform is null ? this : parentTransform.root;
+        internal Transform root => parentTransform is null ? this : parentTransform.root;
         public int childCount => children.Count;
 
         public Vector3 position
