@@ -10,9 +10,13 @@ public static class Program
 {
     const int MaxFrames = 50 * 600;
 
-    public static int Main()
+    public static int Main(string[] args)
     {
         Scenes.Register();
+        if (args.Length > 0 && args[0] == "Trade")
+        {
+            return RunTrade();
+        }
         Host.LoadScene("Loading");
         Host.Frame();
         Console.WriteLine("Loading screen: " + UnityEngine.Object.FindObjectOfType<LoadScreenHandler>().loadScreenAnim.state
@@ -73,6 +77,22 @@ public static class Program
         }
         Console.WriteLine("Restarted: SampleScene reloaded, crystal still " + PlayerPrefs.GetInt("crystal"));
         return 0;
+    }
+
+    /// <summary>
+    /// The trade scene: the network HUD's "Host" button, then T for the local player.
+    /// </summary>
+    static int RunTrade()
+    {
+        Host.LoadScene("Trade");
+        TradeNetworkManager manager = UnityEngine.Object.FindObjectOfType<TradeNetworkManager>();
+        manager.StartHost();
+        Host.Frame();
+        Input.PressKey("t");
+        Host.Frame();
+        Console.WriteLine("Price: " + manager.priceTXT.text + ", reward: " + manager.rewardTXT.text);
+        manager.StopHost();
+        return manager.priceTXT.text == "" ? Fail("T set no trade") : 0;
     }
 
     static bool RunUntil(Func<bool> done)

@@ -16,6 +16,7 @@ public static class Scenes
     {
         Host.RegisterScene("Loading", Loading);
         Host.RegisterScene("SampleScene", SampleScene);
+        Host.RegisterScene("Trade", TradeScene);
     }
 
     static void Loading()
@@ -67,6 +68,7 @@ public static class Scenes
             player.audio[i] = Child("Audio" + i, body.transform).AddComponent<AudioSource>();
         }
         player.audio[0].loop = player.audio[1].loop = true;
+        player.audio[0].Play();
         player.musicIndexiInAudio = new[] { 0, 1 };
         player.variableJoystick = UI("Joystick", hud.transform).AddComponent<VariableJoystick>();
         player.tchpd = UI("Touchpad", canvas.transform).AddComponent<Touchpad>();
@@ -234,10 +236,30 @@ public static class Scenes
         StringToTextFromPrefInt inputName = inputLabel.AddComponent<StringToTextFromPrefInt>();
         inputName.prefName = "inpt";
         inputName.text = new[] { "Drag", "Joystick", "Mouse" };
+        CycleInt handSide = UI("HandSide", settings.transform).AddComponent<CycleInt>();
+        handSide.prefName = "handSide";
+        handSide.max = 1;
+        CycleInt fps = UI("FrameRate", settings.transform).AddComponent<CycleInt>();
+        fps.prefName = "fps";
+        fps.max = 1;
         GameObject sens = UI("Sensitivity", settings.transform);
         sens.AddComponent<Slider>();
         sens.AddComponent<SliderToPref>().pref = "sens";
         settings.AddComponent<ZeroPrefabs>();
+    }
+
+    static void TradeScene()
+    {
+        GameObject canvas = UI("Canvas", null);
+        TradeNetworkManager manager = new GameObject("NetworkManager").AddComponent<TradeNetworkManager>();
+        manager.priceTXT = UI("Price", canvas.transform).AddComponent<Text>();
+        manager.rewardTXT = UI("Reward", canvas.transform).AddComponent<Text>();
+        manager.playerPrefab = Host.Prefab("TradePlayer", typeof(Trade));
+        Trade trade = manager.playerPrefab.GetComponent<Trade>();
+        trade.priceTXT = manager.priceTXT;
+        trade.rewardTXT = manager.rewardTXT;
+        trade.prc = 100;
+        trade.rwrd = 3;
     }
 
     static GameObject Child(string name, Transform parent, Vector3 at = default)

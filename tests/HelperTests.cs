@@ -22,19 +22,10 @@ public class HelperTests
         Console.SetError(log);
         try
         {
-            TradeNetworkManager manager = null;
-            Text price = null;
-            Host.RegisterScene("Trade", () =>
-            {
-                manager = new GameObject("Network").AddComponent<TradeNetworkManager>();
-                manager.playerPrefab = Host.Prefab("TradePlayer", typeof(Trade));
-                Trade trade = manager.playerPrefab.GetComponent<Trade>();
-                trade.priceTXT = price = UI("Price").AddComponent<Text>();
-                trade.rewardTXT = UI("Reward").AddComponent<Text>();
-                trade.prc = 100;
-                trade.rwrd = 3;
-            });
+            Scenes.Register();
             Host.LoadScene("Trade");
+            TradeNetworkManager manager = Play.Find<TradeNetworkManager>();
+            Text price = manager.priceTXT;
             manager.StartHost();
             Host.Frame();
             Assert.Equal("", price.text);

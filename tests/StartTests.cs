@@ -47,6 +47,7 @@ public class StartTests
         GameObject title = GameObject.Find("Canvas").transform.Find("Title").gameObject;
         Assert.False(hud.activeSelf);
         Assert.True(title.activeSelf);
+        Assert.True(player.audio[0].isPlaying);
 
         player.gs.setState(State.Running);
         Host.Frame();
@@ -104,6 +105,14 @@ public class StartTests
         slider.value = 0.8f;
         Host.Frame();
         Assert.Equal(0.8f, PlayerPrefs.GetFloat("sens"));
+
+        Assert.Equal(-1, player.pick.transform.parent.localScale.x);
+        Assert.Equal(999, Application.targetFrameRate);
+        GameObject.Find("HandSide").GetComponent<CycleInt>().Cycle();
+        GameObject.Find("FrameRate").GetComponent<CycleInt>().Cycle();
+        player = Play.Sample(false);
+        Assert.Equal(1, player.pick.transform.parent.localScale.x);
+        Assert.Equal(60, Application.targetFrameRate);
 
         Play.Find<ZeroPrefabs>().Zero();
         Assert.Equal(0, PlayerPrefs.GetInt("onGameFirstLauch"));
