@@ -79,7 +79,7 @@ public class DeathScreen : MonoBehaviour
         }
         AudioSource _sound = Instantiate(accureCrystalSound, null);
         _sound.gameObject.SetActive(true);
-        Destroy(_sound, 1);
+        Destroy(_sound.gameObject, 1);
         CrashScreenResources.text = "x" + resourcesThisDiveFloating.ToString();
         Destroy(Instantiate(CrachScreenFloatingCrystal, CrashScreenResources.transform.GetChild(0)), 1);
         // This sets the delay back to just under the 2.05 threshold, so the next tick happens

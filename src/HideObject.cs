@@ -37,11 +37,11 @@ public class HideObject : MonoBehaviour
         {
             for(int i = 0;i < obj.Length; i++)
             {
-                // This runs for a single frame only: an object below scale 1 shrinks by one step,
-                // and one at scale 1 or more collapses to zero.
+                // An object below scale 1 shrinks by one step a frame until it reaches zero, and one
+                // at scale 1 or more collapses to zero at once.
                 if(obj[i].localScale.x < 1)
                 {
-                    obj[i].localScale = new Vector2(obj[i].localScale.x - transitionSpeed, obj[i].localScale.y - transitionSpeed);
+                    obj[i].localScale = new Vector2(Mathf.Max(0, obj[i].localScale.x - transitionSpeed), Mathf.Max(0, obj[i].localScale.y - transitionSpeed));
                 }
                 else
                 {
@@ -49,7 +49,7 @@ public class HideObject : MonoBehaviour
                 }
             }
             
-            transition = false;
+            transition = System.Array.Exists(obj, o => o.localScale.x > 0);
         }
     }
 }

@@ -184,6 +184,13 @@ public class PlayerLook : MonoBehaviour
                     inpt = new Vector2(0, 0);
                 }
             }
+
+            // Taps are per-frame events, so the resume check runs every frame, but not while
+            // paused.
+            if (respawn)
+            {
+                DoAfterRespawnRespawn();
+            }
         }
     }
 
@@ -351,11 +358,6 @@ public class PlayerLook : MonoBehaviour
                 SceneManager.LoadScene("SampleScene");
             }
         }
-
-        if (respawn)
-        {
-            DoAfterRespawnRespawn();
-        }
     }
 
     void SetHandSide()
@@ -439,6 +441,7 @@ public class PlayerLook : MonoBehaviour
                 audio[1].Play();
                 playDth = false;
                 respawnTime = 0;
+                tappedAfterRespawn = 0;
                 respawn = false;
             }
         }

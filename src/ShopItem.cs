@@ -99,7 +99,7 @@ public class ShopItem : MonoBehaviour
             {
                 // Parsed as a float and truncated, so "2.9" grants 2. With amountAsString set,
                 // prefSet keeps its inspector value.
-                prefSet.value = (int)float.Parse(_amount);
+                prefSet.value = (int)float.Parse(_amount, System.Globalization.CultureInfo.InvariantCulture);
             }
            
         }
@@ -113,7 +113,7 @@ public class ShopItem : MonoBehaviour
         // Clears existing currency icons before one is spawned for a paid item.
         if (currencyParent.childCount > 0)
         {
-            for (int i = 0; i < currencyParent.childCount; i++)
+            for (int i = currencyParent.childCount - 1; i >= 0; i--)
             {
                 DestroyImmediate(currencyParent.GetChild(i).gameObject);
             }
@@ -126,19 +126,19 @@ public class ShopItem : MonoBehaviour
         picture.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, pictureRotation);
         if (picture.childCount > 0)
         {
-            for (int i = 0; i < picture.childCount; i++)
+            for (int i = picture.childCount - 1; i >= 0; i--)
             {
                 DestroyImmediate(picture.GetChild(i).gameObject);
             }
         }
         GameObject NewPicture = Instantiate(_picture,picture);
         NewPicture.transform.localScale = new Vector3(1.2f, 1.2f, 1);
-        // Checked on start only when a product cap is set. The second call decides the final
-        // button and panel state.
+        // Checked on start only when a product cap is set, without counting a purchase. The
+        // second call decides the final button and panel state.
         if(maxAmountOfthisProduct > 0)
         {
-            CheckAvailability(PlayerPrefs.GetInt(RewardPrefName) >= maxAmountOfthisProduct);
-            CheckAvailability(PlayerPrefs.GetInt(name + "Buys") >= maxBuys-1 && !(PlayerPrefs.GetInt(RewardPrefName) < maxAmountOfthisProduct));
+            CheckAvailability(PlayerPrefs.GetInt(RewardPrefName) >= maxAmountOfthisProduct, false);
+            CheckAvailability(PlayerPrefs.GetInt(name + "Buys") >= maxBuys && !(PlayerPrefs.GetInt(RewardPrefName) < maxAmountOfthisProduct), false);
         }
        
     }
@@ -158,16 +158,19 @@ public class ShopItem : MonoBehaviour
         CountReward();
     }
     /// <summary>
-    /// Every call also increments the "&lt;name&gt;Buys" pref and plays the granted feedback. The
-    /// key uses the object name, so objects with the same name share a counter.
+    /// A call for a purchase also increments the "&lt;name&gt;Buys" pref and plays the granted
+    /// feedback. The key uses the object name, so objects with the same name share a counter.
     /// </summary>
-    void CheckAvailability(bool sold)
+    void CheckAvailability(bool sold, bool bought = true)
     {
-        PlayerPrefs.SetInt(name + "Buys", PlayerPrefs.GetInt(name + "Buys") + 1);
-        thisAnim.Play("granted");
-        if (succesfulBuySound != null)
+        if (bought)
         {
-            succesfulBuySound.Play();
+            PlayerPrefs.SetInt(name + "Buys", PlayerPrefs.GetInt(name + "Buys") + 1);
+            thisAnim.Play("granted");
+            if (succesfulBuySound != null)
+            {
+                succesfulBuySound.Play();
+            }
         }
         payButton.SetActive(!sold && pmnt == Payment.InGameCurrncy);
         watchAddButon.SetActive(!sold && pmnt == Payment.WatchAdd);

@@ -22,11 +22,13 @@ public class TradeNetworkManager : NetworkManager
     public override void OnClientConnect()
     {
         Debug.Log("Connected");
+        base.OnClientConnect();
 
     }
 
     public override void OnClientDisconnect()
     {
         Debug.Log("Disconnected");
+        base.OnClientDisconnect();
     }
 }

@@ -28,21 +28,11 @@ namespace Mirror
         {
         }
 
+        /// <summary>
+        /// Marks the client ready and spawns the player prefab as its local player.
+        /// </summary>
         public virtual void OnClientConnect()
         {
-        }
-
-        public virtual void OnClientDisconnect()
-        {
-        }
-
-        /// <summary>
-        /// Starts the server, spawns the player prefab as the local player and connects the local
-        /// client.
-        /// </summary>
-        public void StartHost()
-        {
-            OnStartServer();
             localPlayer = Instantiate(playerPrefab);
             foreach (Component c in localPlayer.components)
             {
@@ -51,7 +41,31 @@ namespace Mirror
                     nb.isLocalPlayer = true;
                 }
             }
+        }
+
+        /// <summary>
+        /// Stops the client: its local player goes.
+        /// </summary>
+        public virtual void OnClientDisconnect()
+        {
+            Destroy(localPlayer);
+        }
+
+        /// <summary>
+        /// Starts the server and connects the local client.
+        /// </summary>
+        public void StartHost()
+        {
+            OnStartServer();
             OnClientConnect();
+        }
+
+        /// <summary>
+        /// The transport's event for a client connection that was lost or closed by the server.
+        /// </summary>
+        public void ClientConnectionLost()
+        {
+            OnClientDisconnect();
         }
 
         public void StopHost()

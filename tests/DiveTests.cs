@@ -242,6 +242,16 @@ public class DiveTests
         Host.Frames(20);
         Assert.Equal(State.Running, player.gs.State);
         Assert.True(player.audio[1].isPlaying);
+
+        Play.Ahead(player, "Rock", "Obstacle", 1.5f);
+        Assert.True(Play.Until(() => player.gs.State == State.Dead, 20));
+        player.Respawn();
+        Host.Frames(60);
+        Assert.Equal(State.Dead, player.gs.State);
+        Host.FrameStep = 0.005f;
+        Tap();
+        Host.Frame();
+        Assert.Equal(State.Running, player.gs.State);
     }
 
     [Fact]

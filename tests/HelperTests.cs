@@ -33,6 +33,12 @@ public class HelperTests
             Host.Frame();
             Assert.Equal("100", price.text);
             Assert.Equal("3", GameObject.Find("Reward").GetComponent<Text>().text);
+            price.text = "";
+            manager.ClientConnectionLost();
+            Host.Frame();
+            Input.PressKey("t");
+            Host.Frame();
+            Assert.Equal("", price.text);
             manager.StopHost();
         }
         finally
@@ -48,7 +54,8 @@ public class HelperTests
         PlayerLook player = Play.Sample();
         ShowObject panel = UI("Panel").AddComponent<ShowObject>();
         HideObject hider = UI("Hider").AddComponent<HideObject>();
-        hider.obj = new[] { (RectTransform)UI("Hidden").transform };
+        hider.obj = new[] { (RectTransform)UI("Hidden").transform, (RectTransform)UI("Shrunk").transform };
+        hider.obj[1].localScale = new Vector3(0.5f, 0.5f, 1);
         hider.Terminal = hider.gameObject.AddComponent<Animator>();
         hider.TerminalInt = 4;
         PreffToActive toActive = UI("ToActive").AddComponent<PreffToActive>();
@@ -76,6 +83,7 @@ public class HelperTests
         Host.Frames(12);
         Assert.Equal(1, panel.obj.localScale.x);
         Assert.Equal(0, hider.obj[0].localScale.x);
+        Assert.Equal(0, hider.obj[1].localScale.x);
         Assert.Equal(4, hider.Terminal.GetInteger("Terminal"));
         Assert.True(toActive.toToggle[0].activeSelf);
         Assert.NotNull(GameObject.Find("Ad(Clone)"));

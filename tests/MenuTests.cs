@@ -174,6 +174,18 @@ public class MenuTests
         Assert.Equal(50, PlayerPrefs.GetInt("Card2"));
         Assert.True(capped.soldOutPanel.activeSelf);
         Assert.True(Offer(2).soldOutPanel.activeSelf);
+
+        Play.Sample();
+        PlayerPrefs.SetInt("crystal", 10000);
+        Play.Find<ShopGenerator>().AllShopItems[1].GetComponent<ShopItem>().maxAmountOfthisProduct = 10;
+        ShopItem both = Offer(1);
+        Assert.NotEqual("granted", both.thisAnim.state);
+        both.Buy();
+        both.Buy();
+        Assert.False(Offer(1).soldOutPanel.activeSelf);
+        both.Buy();
+        Assert.True(both.soldOutPanel.activeSelf);
+        Assert.True(Offer(1).soldOutPanel.activeSelf);
     }
 
     [Fact]

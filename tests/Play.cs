@@ -14,6 +14,7 @@ public static class Play
             PlayerPrefs.DeleteAll();
         }
         Time.timeScale = 1;
+        Host.FrameStep = 0.02f;
         Scenes.Register();
         Host.LoadScene("SampleScene");
         if (day >= 0)
