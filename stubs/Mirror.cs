@@ -29,7 +29,7 @@ namespace Mirror
         }
 
         /// <summary>
-        /// Marks the client ready and spawns the player prefab as its local player.
+        /// Spawns the player prefab as the client's local player.
         /// </summary>
         public virtual void OnClientConnect()
         {
