@@ -10,7 +10,7 @@ public class CreateSound : MonoBehaviour
     {
         GameObject go = new GameObject(clip.name);
         go.transform.position = transform.position;
-        AudioSource source = go.AddComponent<AudioSource>() as AudioSource;
+        AudioSource source = go.AddComponent<AudioSource>();
         source.clip = clip;
         source.loop = false;
         source.Play();

@@ -60,8 +60,7 @@ public class QuestGenerator : MonoBehaviour
     /// </summary>
     public void GenerateQuest(int quest, string questPref)
     {
-        GameObject instance;
-        instance = Instantiate(possibleQuests[quest], QuestOrigin);
+        GameObject instance = Instantiate(possibleQuests[quest], QuestOrigin);
         currentQuests.Add(instance);
         Quest newQuest = instance.GetComponent<Quest>();
         newQuest.prefName = questPref;

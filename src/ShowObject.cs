@@ -68,7 +68,7 @@ public class ShowObject : MonoBehaviour
         {
             if (obj.localScale.x < 1)
             {
-                obj.localScale = new Vector3(obj.localScale.x + transitionSpeed, obj.localScale.y + transitionSpeed, 1); ;
+                obj.localScale = new Vector3(obj.localScale.x + transitionSpeed, obj.localScale.y + transitionSpeed, 1);
 
             }
             else
