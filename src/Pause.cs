@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Pauses and resumes the game, with the flags b and bb making sure each transition runs only once.
+/// Pauses and resumes the game, with the flags pauseApplied and resumeApplied making sure each
+/// transition runs only once.
 /// </summary>
 public class Pause : MonoBehaviour
 {
@@ -10,14 +11,14 @@ public class Pause : MonoBehaviour
     public AudioSource music;
     public int pause;
 
-    private bool b = true;
-    private bool bb = true;
+    private bool pauseApplied = true;
+    private bool resumeApplied = true;
     private float timeScaleCooldown;
     // Update is called once per frame
     void Update()
     {
-        // In state 2 the pause input and the pause handling are both skipped.
-        if (player.gs.State == 2)
+        // In the crashed state the pause input and the pause handling are both skipped.
+        if (player.gs.State == State.Crashed)
         {
             
         }
@@ -25,8 +26,8 @@ public class Pause : MonoBehaviour
         {
             if (pause == 1)
             {
-                bb = false;
-                if (b == false)
+                resumeApplied = false;
+                if (pauseApplied == false)
                 {
                     if (player.gameStarted == true)
                     {
@@ -34,7 +35,7 @@ public class Pause : MonoBehaviour
                     }
                     onOnPause.Show();
                     onOnPause.transform.parent.GetComponent<Animator>().Play("appear");
-                    b = true;
+                    pauseApplied = true;
                 }
                 // The scale is frozen only half a second after the pause, so the appear animation
                 // can still play before time stops.
@@ -51,10 +52,10 @@ public class Pause : MonoBehaviour
             }
             else
             {
-                b = false;
+                pauseApplied = false;
                 // On resume the time scale is set back and the cooldown cleared, so the next pause
                 // waits again.
-                if (bb == false)
+                if (resumeApplied == false)
                 {
                     if (player.gameStarted == true)
                     {
@@ -65,7 +66,7 @@ public class Pause : MonoBehaviour
                     Time.timeScale = 1;
                     timeScaleCooldown = 0;
 
-                    bb = true;
+                    resumeApplied = true;
                 }
             }
 
