@@ -14,10 +14,10 @@ public class DeathScreen : MonoBehaviour
         public int remaining;
         public int rate;
 
-        public CrystalAccuringRate (int rmng, int rt)
+        public CrystalAccuringRate (int remaining, int rate)
         {
-            remaining = rmng;
-            rate = rt;
+            this.remaining = remaining;
+            this.rate = rate;
         }
 
     }

@@ -189,7 +189,7 @@ public class PlayerLook : MonoBehaviour
             // paused.
             if (respawn)
             {
-                DoAfterRespawnRespawn();
+                DoAfterRespawn();
             }
         }
     }
@@ -412,7 +412,7 @@ public class PlayerLook : MonoBehaviour
     /// Play resumes only after at least a second and a full tap, so a held touch does not restart
     /// at once.
     /// </summary>
-    void DoAfterRespawnRespawn()
+    void DoAfterRespawn()
     {
         respawnTime += Time.deltaTime;
         if (Input.GetMouseButtonDown(0))

@@ -15,18 +15,18 @@ public class ShopGenerator : MonoBehaviour
         // Seeding with the day keeps the same two items for the whole day.
         Random.InitState(dateTime.day);
 
-        int q = Random.Range(0, possibleShopItems.Count);
-        GenerateShop(q);
+        int random = Random.Range(0, possibleShopItems.Count);
+        GenerateShop(random);
         // Removing the first pick makes the second a different item. AllShopItems needs at least
         // two entries.
-        possibleShopItems.RemoveAt(q);
+        possibleShopItems.RemoveAt(random);
 
-        q = Random.Range(0, possibleShopItems.Count);
-        GenerateShop(q);
-        possibleShopItems.RemoveAt(q);
+        random = Random.Range(0, possibleShopItems.Count);
+        GenerateShop(random);
+        possibleShopItems.RemoveAt(random);
     }
-    public void GenerateShop(int quest)
+    public void GenerateShop(int item)
     {
-        Instantiate(possibleShopItems[quest], ShopContenetOrigin);
+        Instantiate(possibleShopItems[item], ShopContenetOrigin);
     }
 }

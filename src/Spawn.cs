@@ -51,12 +51,12 @@ public class Spawn : MonoBehaviour
     /// </summary>
     void Build(Elements elHere, bool forceOverride = false)
     {
-        int el = Random.Range(0, elHere.elements.Length);
+        int index = Random.Range(0, elHere.elements.Length);
 
         Debug.Log("//");
-        Debug.Log(transform.parent.name + " main builds index " + el + " name " + elHere.elements[el].name);
+        Debug.Log(transform.parent.name + " main builds index " + index + " name " + elHere.elements[index].name);
 
-        GameObject go = Instantiate(elHere.elements[el], end.position, end.rotation, general.player.map);
+        GameObject go = Instantiate(elHere.elements[index], end.position, end.rotation, general.player.map);
 
 
         if (go.GetComponent<DestroyWithOtherObject>() != null) {
@@ -67,7 +67,7 @@ public class Spawn : MonoBehaviour
         {
             if (dependant.dependsOnThisSpawn == this)
             {
-                dependant.SpawnHere(el, forceOverride);
+                dependant.SpawnHere(index, forceOverride);
             }
         }
     }

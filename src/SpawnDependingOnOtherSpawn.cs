@@ -47,10 +47,10 @@ public class SpawnDependingOnOtherSpawn : MonoBehaviour
 
     void Build(Elements toBuildFrom)
     {
-        int el = Random.Range(0, toBuildFrom.elements.Length);
+        int index = Random.Range(0, toBuildFrom.elements.Length);
         // Parents under the map so it moves with the scrolling world, and links to the depended
         // chunk for cleanup.
-        GameObject go = Instantiate(toBuildFrom.elements[el], end.position, end.rotation, dependsOnThisSpawn.player.map);
+        GameObject go = Instantiate(toBuildFrom.elements[index], end.position, end.rotation, dependsOnThisSpawn.player.map);
 
         if (go.GetComponent<DestroyWithOtherObject>() != null)
         {
