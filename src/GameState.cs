@@ -29,7 +29,7 @@ public class GameState : MonoBehaviour
 
     private void Update()
     {
-        if(State == 1)
+        if(State == global::State.Running)
         {
             if(StartButton != null)
             {
